@@ -60,8 +60,8 @@ public class ColoredReentryTests : IDisposable
 
         // The first try to subscribe comes before the game is up
         MonoBehaviour.Step(0.5f);
-        Assert.Equal(8, Determine("Duna").width);
         GameManager.Instance = new GameManager();
+        Assert.Equal(8, Determine("Duna").width);
         MonoBehaviour.Step(1);
         Assert.Single(GameManager.Instance.Game.Messages.Subscriptions);
     }
@@ -74,15 +74,16 @@ public class ColoredReentryTests : IDisposable
         GameManager.Instance.Assets.Held["DunaGradient"] = Gradient;
         var duna = Determine("Duna");
         Assert.Equal((8, 2), (duna.width, duna.height));
+        Assert.Same(duna, Determine("Duna"));
         Assert.Same(Gradient, Determine("Kerbin"));
         Assert.Same(Gradient, Determine("Mun"));
     }
 
     [Fact]
-    public void NoMainBodyOrMissingPngLeavesTheMaterial()
+    public void NoMainBodyLeavesTheMaterialAndMissingPngTheGradient()
     {
         StartGameAndPlugin();
         Assert.Same(Previous, Determine(null));
-        Assert.Same(Previous, Determine("Laythe"));
+        Assert.Same(Gradient, Determine("Laythe"));
     }
 }

@@ -82,14 +82,15 @@ namespace ColoredReentry
 
     public static class ReentryColor
     {
+        private static Texture2D reentryTexture;
+
         [HarmonyPatch(typeof(FXReentryContextualManager))]
         [HarmonyPatch("DetermineReentryGradientTextureForCB")]
         [HarmonyPrefix]
         public static bool FXReentryContextualManager_DetermineReentryGradientTextureForCB(FXReentryContextualManager __instance, VesselComponent ____vesselComponent, Texture2D ____defaultReentryGradient)
         {
-            // A fresh 128x16 texture is made on every call; LoadImage resizes it to match the PNG,
-            // so the size here is only a starting value.
-            Texture2D texture2D = new Texture2D(128, 16);
+            // One 128x16 texture serves every call; LoadImage resizes it to match the PNG.
+            Texture2D texture2D = reentryTexture ??= new Texture2D(128, 16);
             try
             {
                 // Without a vessel or main body there is no planet to pick a gradient for, and the
@@ -145,9 +146,12 @@ namespace ColoredReentry
                     }, true);
                 }
             }
-            catch { }
-            // Returning false always skips the game's own method, so this prefix fully replaces
-            // it.
+            catch (Exception exception)
+            {
+                // On an error the game's own method runs instead
+                UnityEngine.Debug.Log(exception);
+                return true;
+            }
             return false;
         }
     }
